@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Difficulty : MonoBehaviour
+{
+	private static float difficulty = 3.0f;
+	private static int score = 0;
+
+	void Start()
+	{
+		
+	}
+
+	void Awake()
+	{
+		var textThing = GetComponent<UnityEngine.UI.Text>();
+		if (textThing != null)
+		{
+			textThing.text = score.ToString();
+		}
+	}
+	public void UpDiff()
+	{
+		difficulty += 1;
+	}
+	public float GetDiff()
+	{
+		return difficulty;
+	}
+	public void AddScore(int ad)
+	{
+		score += ad;
+	}
+	public int GetScore()
+	{
+		return score;
+	}
+	public void Reset()
+	{
+		score = 0;
+		difficulty = 3;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableSelf : MonoBehaviour
+{
+    private void setInactive()
+    {
+        gameObject.SetActive(false);
+    }
+}

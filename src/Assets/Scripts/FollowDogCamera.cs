@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class FollowDogCamera : MonoBehaviour
+{
+    public Transform dog;
+
+    public WinCondition wc;
+
+    public float smoothSpeed = 1.0f;
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (transform.position.x < dog.position.x + 4 && wc.levelWin() == false)
+        {
+            Vector3 newPosition = new Vector3(dog.position.x + 4, transform.position.y, transform.position.z);
+            transform.position = newPosition;
+        }
+
+    }
+}

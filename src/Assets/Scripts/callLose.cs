@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class callLose : MonoBehaviour
+{
+    public WinCondition wc;
+
+    private void callLoseCut()
+    {
+        wc.GameLoseCut();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class callWin : MonoBehaviour
+{
+    public WinCondition wc;
+
+    public void callWinCut()
+    {
+        
+        wc.LevelWinCut();
+    }
+}

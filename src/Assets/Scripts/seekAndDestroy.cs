@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class seekAndDestroy : MonoBehaviour
+{
+    void DestroyMusic()
+    {
+        Destroy(GameObject.Find("GameTheme"));
+    }
+}
