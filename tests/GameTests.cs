@@ -71,9 +71,9 @@ public class GameTests
 	public void LevelStartsLockedWithItsHealthThenTheCameraFollows()
 	{
 		Play(2.9f);
-		Assert.True(Dog.wc.lockGame() && Dog.slider.value == 50 && !Shows("AlertFace"));
+		Assert.True(Dog.wc.IsLocked() && Dog.slider.value == 50 && !Shows("AlertFace"));
 		Run(0.2f);
-		Assert.False(Dog.wc.lockGame());
+		Assert.False(Dog.wc.IsLocked());
 		Assert.Equal(450, GameObject.Find("LifeBar").transform.position.y);
 		Assert.Equal(Dog.transform.position.x + 4, CameraX, 2);
 	}

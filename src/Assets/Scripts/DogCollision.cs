@@ -23,7 +23,7 @@ public class DogCollision : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D hit)
     {
-        if (wc.lockGame() == false)
+        if (wc.IsLocked() == false)
         {
             if (hit.tag == "Good")
             {

@@ -49,12 +49,12 @@ public class DogMovement : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (transform.position.x > door.transform.position.x - doorDist && wc.lockGame() == false && diff.GetDiff() > 4)
+        if (transform.position.x > door.transform.position.x - doorDist && wc.IsLocked() == false && diff.GetDiff() > 4)
         {
             SlowDown();
             wc.GameWin();
         }
-        if (transform.position.x > door.transform.position.x - doorDist && wc.lockGame() == false)
+        if (transform.position.x > door.transform.position.x - doorDist && wc.IsLocked() == false)
         {
             wc.LevelWin();
 
@@ -68,7 +68,7 @@ public class DogMovement : MonoBehaviour
                 cc.enabled = true;
                 anim.SetBool("inAir", inAir = false);
             }
-            if (Input.GetKey(KeyCode.Space) && wc.lockGame() == false)
+            if (Input.GetKey(KeyCode.Space) && wc.IsLocked() == false)
             {
                 cc.enabled = false;
                 LazyHeightFix(1);

@@ -11,7 +11,7 @@ public class FollowDogCamera : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (transform.position.x < dog.position.x + 4 && wc.levelWin() == false)
+        if (transform.position.x < dog.position.x + 4 && wc.IsWon() == false)
         {
             Vector3 newPosition = new Vector3(dog.position.x + 4, transform.position.y, transform.position.z);
             transform.position = newPosition;

@@ -15,7 +15,7 @@ public class WinCondition : MonoBehaviour
   
     public AudioManagerScript ams;
 
-    private GameObject gamThme;
+    private GameObject gameTheme;
 
     public Difficulty gpm;
 
@@ -32,11 +32,11 @@ public class WinCondition : MonoBehaviour
 
     private static bool isAlarm = false;
 
-    public bool lockGame()
+    public bool IsLocked()
     {
         return isLocked;
     }
-    public bool levelWin()
+    public bool IsWon()
     {
         return isWon;
     }
@@ -48,7 +48,7 @@ public class WinCondition : MonoBehaviour
         isWon = false;
         showLife = false;
         isLost = false;
-        gamThme = GameObject.Find("GameTheme");
+        gameTheme = GameObject.Find("GameTheme");
         LevelStart();
 
     }
@@ -57,7 +57,7 @@ public class WinCondition : MonoBehaviour
     {
         if (isLost == true)
         {
-            gamThme.GetComponent<AudioSource>().volume -= 0.005f;
+            gameTheme.GetComponent<AudioSource>().volume -= 0.005f;
         }
     }
 
