@@ -29,22 +29,22 @@ public class AudioManagerScript : MonoBehaviour
 		}
 	}
 
-	public void PlaySound(string reff)
+	public void PlaySound(string soundName)
 	{
 		foreach (Sound sound in sounds)
 		{
-			if (sound.name == reff)
+			if (sound.name == soundName)
 			{
 				sound.audioSource.PlayOneShot(sound.clip,1.0f);
 			}
 		}
 		
 	}
-	public void PlayTrack(string reff)
+	public void PlayTrack(string soundName)
 	{
 		foreach (Sound sound in sounds)
 		{
-			if (sound.name == reff)
+			if (sound.name == soundName)
 			{
 				sound.audioSource.Play();
 			}

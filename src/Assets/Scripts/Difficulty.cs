@@ -12,10 +12,10 @@ public class Difficulty : MonoBehaviour
 
 	void Awake()
 	{
-		var textThing = GetComponent<UnityEngine.UI.Text>();
-		if (textThing != null)
+		var scoreText = GetComponent<UnityEngine.UI.Text>();
+		if (scoreText != null)
 		{
-			textThing.text = score.ToString();
+			scoreText.text = score.ToString();
 		}
 	}
 	public void UpDiff()
@@ -26,9 +26,9 @@ public class Difficulty : MonoBehaviour
 	{
 		return difficulty;
 	}
-	public void AddScore(int ad)
+	public void AddScore(int points)
 	{
-		score += ad;
+		score += points;
 	}
 	public int GetScore()
 	{

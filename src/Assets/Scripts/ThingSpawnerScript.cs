@@ -12,7 +12,7 @@ public class ThingSpawnerScript : MonoBehaviour
 	public Difficulty diff;
 
 	private int lastThing = 1;
-	private int lastThing2 = 1;
+	private int lastButOne = 1;
 
 	public float spawnStart;
 	public float spawnCooldown;
@@ -30,11 +30,11 @@ public class ThingSpawnerScript : MonoBehaviour
 			float rarityCheck = Random.Range(0f, 10f);
 			if (rarityCheck < 2)
 			{
-				if (lastThing + lastThing2 < 1 && meanCooldown > 0)
+				if (lastThing + lastButOne < 1 && meanCooldown > 0)
 				{
 					SpawnThing(badThings[Random.Range(0, badThings.Length)], limit);
 					meanCooldown -= 1;
-					lastThing2 = lastThing;
+					lastButOne = lastThing;
 					lastThing = 1;
 				}
 			}
@@ -42,12 +42,12 @@ public class ThingSpawnerScript : MonoBehaviour
 			{
 				SpawnThing(goodThings[Random.Range(0, goodThings.Length)], limit);
 				meanCooldown += 1;
-				lastThing2 = lastThing;
+				lastButOne = lastThing;
 				lastThing = 0;
 			}
 			else
 			{
-				lastThing2 = lastThing;
+				lastButOne = lastThing;
 				lastThing = 0;
 			}
 			limit += spawnCooldown;
@@ -60,8 +60,8 @@ public class ThingSpawnerScript : MonoBehaviour
     {
     }
 
-    void SpawnThing(GameObject Thing, float position)
+    void SpawnThing(GameObject thing, float position)
     {
-		Instantiate(Thing, new Vector3(position, Random.Range(1.5f,9), -1), Quaternion.identity);
+		Instantiate(thing, new Vector3(position, Random.Range(1.5f,9), -1), Quaternion.identity);
     }
 }
