@@ -13,8 +13,7 @@ public class FollowDogCamera : MonoBehaviour
     {
         if (transform.position.x < dog.position.x + 4 && wc.IsWon() == false)
         {
-            Vector3 newPosition = new Vector3(dog.position.x + 4, transform.position.y, transform.position.z);
-            transform.position = newPosition;
+            transform.position = new Vector3(dog.position.x + 4, transform.position.y, transform.position.z);
         }
 
     }
