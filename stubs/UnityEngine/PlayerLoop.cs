@@ -14,7 +14,7 @@ namespace UnityEngine
 		static List<(MonoBehaviour owner, IEnumerator routine, float at)> coroutines = new();
 		static HashSet<(Collider2D, Collider2D)> touching = new();
 		static float unsimulated;
-		const float fixedStep = 0.02f;
+		internal const float fixedStep = 0.02f;
 
 		public static void Step()
 		{
@@ -103,7 +103,7 @@ namespace UnityEngine
 		public float gravityScale = 1;
 
 		// Over one fixed step, on a mass of 1.
-		public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
+		public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * PlayerLoop.fixedStep, velocity.y + force.y * PlayerLoop.fixedStep);
 	}
 
 	public class Collider2D : Behaviour
